@@ -21,8 +21,8 @@ namespace CustomFields.Tests
 		}
 
 		/// <summary>
-		/// Add, Read, Edit, Save over an existing and a new pair, the field's list and Delete, with
-		/// first != second != third; each Read starts from a field value that it must replace.
+		/// Add, Read, Edit, Save over an existing and a new pair, the field's list and Delete, then Edit
+		/// and Delete of the gone pair; each Read starts from a field value that it must replace.
 		/// </summary>
 		static void RoundTrip(dynamic dac, int propertyID, Func<DataTable> list, dynamic first, dynamic second, dynamic third)
 		{
@@ -58,6 +58,8 @@ namespace CustomFields.Tests
 			dac.ParentID = 1;
 			Assert.True(dac.Delete());
 			Assert.False(dac.Read());
+			Assert.False(dac.Edit());
+			Assert.False(dac.Delete());
 		}
 
 		[Fact]
@@ -96,8 +98,8 @@ namespace CustomFields.Tests
 		}
 
 		/// <summary>
-		/// A pair with no row: Edit and Delete return false, Read returns false and keeps the fields
-		/// and the row of the last Read. A pair with a row: Add throws.
+		/// Read of a pair with no row returns false and keeps the fields and the row of the last Read;
+		/// Add of a pair with a row throws.
 		/// </summary>
 		[Fact]
 		public void MissingAndExistingPairs()
@@ -107,11 +109,10 @@ namespace CustomFields.Tests
 			Assert.True(dac.Add());
 			Assert.True(dac.Read());
 			DataRow row = dac.CustomFieldsValuesIntegerRow;
+			Assert.Equal(5, row["PropertyValue"]);
 
 			dac.ParentID = 2;
 			dac.PropertyValue = 6;
-			Assert.False(dac.Edit());
-			Assert.False(dac.Delete());
 			Assert.False(dac.Read());
 			Assert.Equal((200, 2, 6), (dac.PropertyID, dac.ParentID, dac.PropertyValue));
 			Assert.Same(row, dac.CustomFieldsValuesIntegerRow);
