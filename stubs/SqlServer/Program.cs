@@ -99,6 +99,7 @@ void Rpc(BinaryReader r, BinaryWriter w)
 		r.ReadByte();
 		byte type = r.ReadByte();
 		object value;
+		// The type's maximum length (then precision and scale, or the collation) and the value's length come first.
 		switch (type)
 		{
 			case 0x26:
