@@ -155,7 +155,7 @@ namespace CustomFields{
 				DataTable tbl = new DataTable(TableName);	
 				dad.Fill(tbl);
 				if (tbl.Rows.Count > 0){
-					DataRow row = (DataRow) tbl.Rows[0];
+					DataRow row = tbl.Rows[0];
 					this.xCustomFieldsValuesBoolRow = row;
 					// The casts throw if a column is missing or holds a database null.
 					this.xPropertyID = (int)row["PropertyID"];

@@ -153,7 +153,7 @@ namespace CustomFields{
 				DataTable tbl = new DataTable(TableName);	
 				dad.Fill(tbl);
 				if (tbl.Rows.Count > 0){
-					DataRow row = (DataRow) tbl.Rows[0];
+					DataRow row = tbl.Rows[0];
 					this.xCustomFieldsValuesDateTimeRow = row;
 					this.xPropertyID = (int)row["PropertyID"];
 					this.xParentID = (int)row["ParentID"];

@@ -152,7 +152,7 @@ namespace CustomFields{
 				DataTable tbl = new DataTable(TableName);	
 				dad.Fill(tbl);
 				if (tbl.Rows.Count > 0){
-					DataRow row = (DataRow) tbl.Rows[0];
+					DataRow row = tbl.Rows[0];
 					this.xCustomFieldsValuesDecimalRow = row;
 					this.xPropertyID = (int)row["PropertyID"];
 					this.xParentID = (int)row["ParentID"];
