@@ -121,8 +121,7 @@ namespace CustomFields{
 				lParamFKParent.Value = this.xParentID;
 				cmd.Parameters.Add(lParamFKParent);
 	
-				int lAffectedRows;
-				lAffectedRows = cmd.ExecuteNonQuery();
+				int lAffectedRows = cmd.ExecuteNonQuery();
 				return (lAffectedRows > 0);
 		}
 	
