@@ -1,6 +1,3 @@
-using System;
-using System.Data.SqlClient;
-using System.Security.Cryptography;
 namespace CustomFields
 {
 	/// <summary>
