@@ -9,7 +9,7 @@ namespace CustomFields
 		public int PropertyID;
 		public string PropertyName;
 		public CustomFieldsType PropertyTypeID;
-		public System.Int32 ParentID;
+		public int ParentID;
 		/// <summary>
 		/// Typed as object so any field type fits here. The caller has to cast it back to match
 		/// PropertyTypeID.
